@@ -26,8 +26,8 @@ public class DeadTreeController : MonoBehaviour
 			// Clamps to exactly 90 degrees once it overshoots so the tree lies flat.
 			if(treeAngle > 90f) {
 				treeAngle = 90f;
-				MoveTree();
 				speed = 0;
+				MoveTree();
 				falling = false;
 			}
 		}
