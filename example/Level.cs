@@ -87,13 +87,7 @@ public static class Level {
 		ledge.layer = LedgeLayer;
 		Box(ledge, 8, 0.5f, 1, false);
 
-		GameObject checkpoint = Make("Checkpoint", 0, 24);
-		Box(checkpoint, 2, 2, 2, true);
-		checkpoint.AddComponent<Animator>();
-		Make("CheckpointMesh", 0, 0, checkpoint.transform).AddComponent<MeshRenderer>();
-		CheckPointController checkpointController = checkpoint.AddComponent<CheckPointController>();
-		checkpointController.activeMaterial = new Material { name = "CheckpointOn" };
-		checkpointController.inactiveMaterial = new Material { name = "CheckpointOff" };
+		Checkpoint("Checkpoint", 0, 24);
 
 		Transform truckStart = Make("TruckStart", -20, 30).transform;
 		truckStart.rotation = Quaternion.Euler(0, 90, 0);
@@ -147,6 +141,16 @@ public static class Level {
 		follower.alertIcon.SetActive(false);
 		agent.gameObject.AddComponent<JumpController>().collisionLayers = 1 << LedgeLayer;
 		return follower;
+	}
+
+	public static void Checkpoint(string name, float x, float z) {
+		GameObject checkpoint = Make(name, x, z);
+		Box(checkpoint, 2, 2, 2, true);
+		checkpoint.AddComponent<Animator>();
+		Make(name + "Mesh", 0, 0, checkpoint.transform).AddComponent<MeshRenderer>();
+		CheckPointController controller = checkpoint.AddComponent<CheckPointController>();
+		controller.activeMaterial = new Material { name = "CheckpointOn" };
+		controller.inactiveMaterial = new Material { name = "CheckpointOff" };
 	}
 
 	static ActionTrigger Switch(string name, float x, float z, Transform parent) {
