@@ -40,7 +40,6 @@ namespace UnityEngine {
 		public void SetFloat(int id, float value) => values[id] = value;
 		public void SetBool(int id, bool value) => values[id] = value ? 1 : 0;
 		public float GetFloat(string name) => values.GetValueOrDefault(StringToHash(name));
-		public bool GetBool(string name) => GetFloat(name) != 0;
 
 		public void AddTriggerState(string trigger, string tag, float length) {
 			triggerStates[StringToHash(trigger)] = (tag, length);

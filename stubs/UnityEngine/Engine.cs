@@ -48,13 +48,19 @@ namespace UnityEngine {
 
 		// Messages are found by name, private methods too; Start runs once before a behaviour's first other message.
 		static void Send(MonoBehaviour b, string message, params object[] args) {
-			if(!b.enabled || !b.gameObject.activeInHierarchy || (message == "Start" && b.started)) {
+			if(!b.enabled || !b.gameObject.activeInHierarchy) {
 				return;
 			}
 			if(!b.started) {
 				b.started = true;
-				Send(b, "Start");
+				Invoke(b, "Start");
 			}
+			if(message != "Start") {
+				Invoke(b, message, args);
+			}
+		}
+
+		static void Invoke(MonoBehaviour b, string message, params object[] args) {
 			if(!messages.TryGetValue((b.GetType(), message), out MethodInfo method)) {
 				method = messages[(b.GetType(), message)] = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
 			}
@@ -166,7 +172,7 @@ namespace UnityEngine {
 					far = Math.Min(far, Math.Max(t1, t2));
 				}
 				if(near >= 0 && near <= far && near <= maxDistance && (hit.collider == null || near < hit.distance)) {
-					hit = new RaycastHit { collider = c, distance = near, point = ray.origin + ray.direction * near };
+					hit = new RaycastHit { collider = c, distance = near };
 				}
 			}
 			return hit.collider != null;

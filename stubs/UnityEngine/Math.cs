@@ -125,7 +125,7 @@ namespace UnityEngine {
 		public static implicit operator LayerMask(int value) => new LayerMask { value = value };
 	}
 
-	public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
+	public enum QueryTriggerInteraction { UseGlobal, Ignore }
 
 	public struct Ray {
 		public Vector3 origin;
@@ -140,6 +140,5 @@ namespace UnityEngine {
 	public struct RaycastHit {
 		public Collider collider;
 		public float distance;
-		public Vector3 point;
 	}
 }

@@ -62,7 +62,6 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform => gameObject.transform;
-		public string tag => gameObject.tag;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public bool CompareTag(string tag) => gameObject.CompareTag(tag);
