@@ -9,13 +9,12 @@ namespace UnityEngine {
 	// The host's side of the engine: it steps frames of Time.fixedDeltaTime and holds every object of the scene.
 	public static class Engine {
 		public static readonly List<GameObject> Objects = new List<GameObject>();
-		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static readonly Dictionary<(Type, string), MethodInfo> messages = new Dictionary<(Type, string), MethodInfo>();
 
 		// Starts again from an empty scene at time 0 with no input held.
 		public static void Clear() {
 			Objects.Clear();
-			contacts.Clear();
+			Physics.contacts.Clear();
 			Time.time = 0;
 			Input.axes.Clear();
 			Input.buttons.Clear();
@@ -75,11 +74,6 @@ namespace UnityEngine {
 				Send(b, "OnTriggerStay", other);
 			}
 		}
-
-		internal static void SetContacts(HashSet<(Collider, Collider)> now, out HashSet<(Collider, Collider)> before) {
-			before = contacts;
-			contacts = now;
-		}
 	}
 
 	public static class Time {
@@ -107,6 +101,7 @@ namespace UnityEngine {
 	// axis-aligned boxes at their object's position that only raise trigger messages and answer casts.
 	public static class Physics {
 		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
 		internal static void Simulate() {
 			float dt = Time.fixedDeltaTime;
@@ -132,7 +127,8 @@ namespace UnityEngine {
 					}
 				}
 			}
-			Engine.SetContacts(now, out var before);
+			var before = contacts;
+			contacts = now;
 			foreach((Collider a, Collider b) in now) {
 				Engine.SendTrigger(a, b, !before.Contains((a, b)));
 				Engine.SendTrigger(b, a, !before.Contains((a, b)));
