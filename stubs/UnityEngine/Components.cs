@@ -5,7 +5,6 @@ namespace UnityEngine {
 	public class Rigidbody : Component {
 		public Vector3 velocity;
 		public bool isKinematic;
-		public bool useGravity = true;
 	}
 
 	public class Collider : Component {

@@ -100,15 +100,13 @@ namespace UnityEngine {
 	// Plain physics: bodies move by their velocity with gravity and rest on flat ground at y = 0; colliders are
 	// axis-aligned boxes at their object's position that only raise trigger messages and answer casts.
 	public static class Physics {
-		public static Vector3 gravity = new Vector3(0, -9.81f, 0);
+		static readonly Vector3 gravity = new Vector3(0, -9.81f, 0);
 		internal static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 
 		internal static void Simulate() {
 			float dt = Time.fixedDeltaTime;
 			foreach(Rigidbody rb in Object.FindObjectsOfType<Rigidbody>().Where(r => !r.isKinematic)) {
-				if(rb.useGravity) {
-					rb.velocity += gravity * dt;
-				}
+				rb.velocity += gravity * dt;
 				Vector3 p = rb.transform.position + rb.velocity * dt;
 				if(p.y < 0) {
 					p.y = 0;
