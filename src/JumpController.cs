@@ -29,9 +29,9 @@ public class JumpController : MonoBehaviour
 		// Checks at most once per slowTime after a jump and only when moving faster than
 		// minVelocity.
 		if(vel.magnitude > minVelocity && t > lastTime + slowTime) {
-			// A low ray along the velocity must hit an obstacle and a ray heightCheck higher must
-			// be clear, so the agent only hops over low ledges.
-			Ray ray = new Ray(transform.position + new Vector3(0, groundCheck, 0), rb.velocity);
+			// A low ray along the horizontal velocity must hit an obstacle and a ray heightCheck higher
+			// must be clear, so the agent only hops over low ledges.
+			Ray ray = new Ray(transform.position + new Vector3(0, groundCheck, 0), new Vector3(vel.x, 0, vel.z));
 			if (Physics.Raycast(ray, distanceCheck, collisionLayers, QueryTriggerInteraction.Ignore)) {
 				ray.origin += new Vector3(0, heightCheck, 0);
 				if(!Physics.Raycast(ray, distanceCheck, collisionLayers, QueryTriggerInteraction.Ignore)) {
