@@ -8,10 +8,7 @@ public class BulldozerController : MonoBehaviour
 	Vector3 moveDir;
 	bool active = false;
 	Animator animatorController;
-	/// <summary>
-	/// The field name differs from the parameter it hashes, which is the "active" bool.
-	/// </summary>
-	static int animatorParamMoveSpeed = Animator.StringToHash("active");
+	static int animatorParamActive = Animator.StringToHash("active");
 	Vector3 startPosition;
 	Quaternion startRotation;
 	ActionTrigger trigger;
@@ -41,7 +38,7 @@ public class BulldozerController : MonoBehaviour
 
 	public void Activate() {
 		active = true;
-		animatorController.SetBool(animatorParamMoveSpeed, true);
+		animatorController.SetBool(animatorParamActive, true);
 		shredCollider.gameObject.SetActive(true);
 	}
 
@@ -54,7 +51,7 @@ public class BulldozerController : MonoBehaviour
 		transform.rotation = startRotation;
 		rb.velocity = new Vector3(0f, 0f, 0f);
 		active = false;
-		animatorController.SetBool(animatorParamMoveSpeed, false);
+		animatorController.SetBool(animatorParamActive, false);
 		shredCollider.gameObject.SetActive(false);
 		trigger.gameObject.SetActive(true);
 	}
