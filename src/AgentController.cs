@@ -98,7 +98,6 @@ public class AgentController : MonoBehaviour
             }
         }
 		// Clears follow and eat state so an ally does not resume following after a reset.
-		FollowerController followerController = GetComponent<FollowerController>();
 		if(followerController) {
 			followerController.Reset();
 		}
