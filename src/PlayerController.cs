@@ -37,11 +37,8 @@ public class PlayerController : MonoBehaviour
 
 		float axisH = Input.GetAxis("Horizontal");
 		float axisV = Input.GetAxis("Vertical");
-		Vector3 moveDir;
-		Quaternion rot = cameraTransform.rotation;
-		Vector3 vec = rot.eulerAngles;
 		// Turns input by the camera yaw only, so the camera pitch does not tilt movement.
-		moveDir = Quaternion.AngleAxis(vec.y, new Vector3(0,1,0)) * new Vector3(axisH, 0, axisV);
+		Vector3 moveDir = Quaternion.AngleAxis(cameraTransform.rotation.eulerAngles.y, new Vector3(0,1,0)) * new Vector3(axisH, 0, axisV);
 		// Caps diagonal input at length 1 so diagonal moves are not faster.
 		if(moveDir.magnitude > 1f) {
 			moveDir.Normalize();
