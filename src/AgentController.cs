@@ -37,7 +37,7 @@ public class AgentController : MonoBehaviour
     public void Die() {
         col.enabled = false;
         dead = true;
-        rb.velocity = new Vector3(0, 0, 0);
+        rb.velocity = Vector3.zero;
         anim.enabled = false;
         rb.isKinematic = true;
         deathParticles.Play();
@@ -81,7 +81,7 @@ public class AgentController : MonoBehaviour
         dead = false;
         rb.isKinematic = false;
         anim.enabled = true;
-        rb.velocity = new Vector3(0f, 0f, 0f);
+        rb.velocity = Vector3.zero;
         transform.position = startPosition;
         transform.rotation = startRotation;
         for(int i=0; i < transform.childCount; i++) {

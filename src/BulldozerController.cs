@@ -49,7 +49,7 @@ public class BulldozerController : MonoBehaviour
 	public void Respawn() {
 		transform.position = startPosition;
 		transform.rotation = startRotation;
-		rb.velocity = new Vector3(0f, 0f, 0f);
+		rb.velocity = Vector3.zero;
 		active = false;
 		animatorController.SetBool(animatorParamActive, false);
 		shredCollider.gameObject.SetActive(false);

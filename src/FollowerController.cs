@@ -118,7 +118,7 @@ public class FollowerController : MonoBehaviour
 
 			if(alert || eating) {
 				// Set current velocity if we are alert or eating
-				moveDir = (Quaternion.AngleAxis((-1+2*Random.value)*randomMove, new Vector3(0,1,0)) * (lastPos - transform.position).normalized) * moveSpeed * ((enemy && jumpController.IsSlow()) ? slowMultiplier : 1f);
+				moveDir = (Quaternion.AngleAxis((-1+2*Random.value)*randomMove, Vector3.up) * (lastPos - transform.position).normalized) * moveSpeed * ((enemy && jumpController.IsSlow()) ? slowMultiplier : 1f);
 				if((!enemy && canSeePlayer) || eating) {
 					if(distToPlayer < slowDistance) {
 						// Scales linearly from full speed at slowDistance to zero at stopDistance
@@ -157,11 +157,11 @@ public class FollowerController : MonoBehaviour
 		if(!eating) {
 			animatorController.SetFloat(animatorParamMoveSpeed, rb.velocity.magnitude / moveSpeed);
 			if(rb.velocity.magnitude > moveThreshold) {
-				transform.rotation = Quaternion.LookRotation(Vector3.ProjectOnPlane(rb.velocity, new Vector3(0,1,0)), new Vector3(0,1,0));
+				transform.rotation = Quaternion.LookRotation(Vector3.ProjectOnPlane(rb.velocity, Vector3.up), Vector3.up);
 			}
 		} else {
 			// Faces the prey while eating, whatever way it moves.
-			transform.rotation = Quaternion.LookRotation(Vector3.ProjectOnPlane((lastPos - transform.position), new Vector3(0,1,0)), new Vector3(0,1,0));
+			transform.rotation = Quaternion.LookRotation(Vector3.ProjectOnPlane((lastPos - transform.position), Vector3.up), Vector3.up);
 		}
     }
 

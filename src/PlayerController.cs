@@ -38,19 +38,19 @@ public class PlayerController : MonoBehaviour
 		float axisH = Input.GetAxis("Horizontal");
 		float axisV = Input.GetAxis("Vertical");
 		// Turns input by the camera yaw only, so the camera pitch does not tilt movement.
-		Vector3 moveDir = Quaternion.AngleAxis(cameraTransform.rotation.eulerAngles.y, new Vector3(0,1,0)) * new Vector3(axisH, 0, axisV);
+		Vector3 moveDir = Quaternion.AngleAxis(cameraTransform.rotation.eulerAngles.y, Vector3.up) * new Vector3(axisH, 0, axisV);
 		// Caps diagonal input at length 1 so diagonal moves are not faster.
 		if(moveDir.magnitude > 1f) {
 			moveDir.Normalize();
 		}
-		Vector3 linearVelocity = moveSpeed * Vector3.ProjectOnPlane(moveDir, new Vector3(0,1,0));
+		Vector3 linearVelocity = moveSpeed * Vector3.ProjectOnPlane(moveDir, Vector3.up);
 		// Keeps the vertical velocity so that gravity still applies.
 		rb.velocity = Vector3.Lerp(rb.velocity, new Vector3(linearVelocity.x, rb.velocity.y, linearVelocity.z), moveSmoothing);
 
 		animatorController.SetFloat(animatorParamMoveSpeed, rb.velocity.magnitude / moveSpeed);
 
 		if(rb.velocity.magnitude > moveThreshold) {
-			transform.rotation = Quaternion.LookRotation(Vector3.ProjectOnPlane(rb.velocity, new Vector3(0,1,0)), new Vector3(0,1,0));
+			transform.rotation = Quaternion.LookRotation(Vector3.ProjectOnPlane(rb.velocity, Vector3.up), Vector3.up);
 		}
     }
 
@@ -60,7 +60,7 @@ public class PlayerController : MonoBehaviour
 			// action starts.
 			if(!animatorController.GetCurrentAnimatorStateInfo(0).IsTag("Action")) {
 				animatorController.SetTrigger(animatorParamAction);
-				rb.velocity = new Vector3(0, 0, 0);
+				rb.velocity = Vector3.zero;
 			}
 		}
 

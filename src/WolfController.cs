@@ -47,7 +47,7 @@ public class WolfController : MonoBehaviour
 
 			if(alert) {
 				// Set current velocity if we are alert
-				moveDir = (Quaternion.AngleAxis((-1+2*Random.value)*randomMove, new Vector3(0,1,0)) * (lastPos - transform.position).normalized) * moveSpeed;
+				moveDir = (Quaternion.AngleAxis((-1+2*Random.value)*randomMove, Vector3.up) * (lastPos - transform.position).normalized) * moveSpeed;
 			}
 		}
     }

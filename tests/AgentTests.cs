@@ -78,7 +78,7 @@ public class AgentTests : LevelTest {
 		Assert.True(Get<ParticleSystem>("PlayerParticles").isPlaying);
 
 		StepUntilRespawn();
-		Assert.Equal(new Vector3(0, 0, 0), Position("Player"));
+		Assert.Equal(Vector3.zero, Position("Player"));
 		Assert.Equal(new Vector3(-3, 0, 6), Position("Ally1"));
 		Assert.False(Get<ParticleSystem>("PlayerParticles").isPlaying);
 		Assert.True(Find("Tree3").activeSelf);

@@ -10,7 +10,7 @@ namespace UnityEngine {
 	public class Collider : Component {
 		public bool enabled = true;
 		public bool isTrigger;
-		internal virtual Vector3 halfSize => new Vector3(0, 0, 0);
+		internal virtual Vector3 halfSize => Vector3.zero;
 	}
 
 	public class BoxCollider : Collider {

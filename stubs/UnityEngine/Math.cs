@@ -12,9 +12,11 @@ namespace UnityEngine {
 			this.z = z;
 		}
 
+		public static Vector3 zero => new Vector3(0, 0, 0);
+		public static Vector3 up => new Vector3(0, 1, 0);
 		public float this[int i] => i == 0 ? x : i == 1 ? y : z;
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
-		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : new Vector3(0, 0, 0);
+		public Vector3 normalized => magnitude > 1e-5f ? this / magnitude : zero;
 
 		public void Normalize() {
 			this = normalized;
@@ -55,7 +57,7 @@ namespace UnityEngine {
 
 		// Unity's order: Z first, then X, then Y.
 		public static Quaternion Euler(float x, float y, float z) =>
-			AngleAxis(y, new Vector3(0, 1, 0)) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, new Vector3(0, 0, 1));
+			AngleAxis(y, Vector3.up) * AngleAxis(x, new Vector3(1, 0, 0)) * AngleAxis(z, new Vector3(0, 0, 1));
 
 		public static Quaternion Euler(Vector3 angles) => Euler(angles.x, angles.y, angles.z);
 		public static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
